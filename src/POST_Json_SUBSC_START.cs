@@ -1,0 +1,117 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Starts the subscription, then reloads the settings screen or reports maintenance.
+/// </summary>
+public class POST_Json_SUBSC_START : MonoBehaviour
+{
+    private string url = "https://dev.example/subsc/START_SUBSC.php";
+    public Config_Subscription Config_Subscription;
+    public string Version;
+    private string time1;
+    private string time2;
+    private string access;
+    private bool ACCESS;
+    /// <summary>
+    /// The timeout counter keeps counting across calls and is never set back to zero.
+    /// </summary>
+    private float count = 0;
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (ACCESS)
+        {
+            count += Time.deltaTime;
+            if (count > 5)
+            {
+                UnityEngine.Debug.Log("タイムアウト");
+                Config_Subscription.EndLoading(500);
+                ACCESS = false;
+            }
+        }
+    }
+    public void Send()
+    {
+
+        JsonData data = new JsonData();
+        access = PlayerPrefs.GetString("access", "non");
+        data.access_code = access;
+        data.ver = Application.version;
+
+        string jsonstr = JsonUtility.ToJson(data);
+        StartCoroutine(Post(url, jsonstr));
+        ACCESS = true;
+    }
+    IEnumerator Post(string url, string jsonstr)
+    {
+        using (var request = new UnityWebRequest(url, "POST"))
+        {
+            var bodyRaw = System.Text.Encoding.UTF8.GetBytes(jsonstr);
+            request.uploadHandler = new UploadHandlerRaw(bodyRaw);
+            request.downloadHandler = new DownloadHandlerBuffer();
+            //Content-Type は配信状態と連動しているため、以下の一行は必須
+            request.SetRequestHeader("Content-Type", "application/json");
+            Debug.Log("送信");
+            yield return request.SendWebRequest();
+            Debug.Log("受信");
+            ACCESS = false;
+            UnityEngine.Debug.Log(request.responseCode);
+            if (request.responseCode == 200)
+            {
+                ResData res = JsonUtility.FromJson<ResData>(request.downloadHandler.text);
+                ResData2 res2 = JsonUtility.FromJson<ResData2>(request.downloadHandler.text);
+                UnityEngine.Debug.Log(request.downloadHandler.text);
+                // A nonzero mente means success, and zero switches to the maintenance path.
+                if (res2.mente != 0)
+                {
+                    Config_Subscription.Reload();
+                }
+                else
+                {
+                    // 1230 gives "12:30", and the minutes always show two digits.
+                    time1 = (res2.time1 / 100).ToString() + ":" + (res2.time1 % 100).ToString("D2");
+                    time2 = (res2.time2 / 100).ToString() + ":" + (res2.time2 % 100).ToString("D2");
+                    // The handler is added on each maintenance reply and removes itself after the
+                    // first scene load.
+                    UnityEngine.SceneManagement.SceneManager.sceneLoaded += TimePass;
+                    Config_Subscription.EndLoading(2);
+                }
+            }
+            else
+            {
+                Config_Subscription.EndLoading(500);
+            }
+        }
+
+    }
+    public class JsonData
+    {
+        public string access_code;
+        public string ver;
+    }
+    public class ResData
+    {
+        public int id;
+        public string token;
+        public bool Subscription;
+    }
+    public class ResData2
+    {
+        public int mente;
+        public int time1;
+        public int time2;
+    }
+    private void TimePass(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode loadSceneMode)
+    {
+        GameObject.Find("MaintenanceManager").GetComponent<Maintenance>().SetTime(time1, time2);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= TimePass;
+    }
+}
