@@ -39,11 +39,13 @@ public class Button_Base : MonoBehaviour
         {
             // Slider 0..1 shifts the row left by up to limit units.
             rt.localPosition = new Vector3(value * -limit, 0, 0);
+            last_value = value;
         }
     }
 
     public void ViewSlider(bool state)
     {
-
+        // Patterns below 5 need no scrolling, so the slider stays hidden.
+        slider.gameObject.SetActive(state && patern_num >= 5);
     }
 }

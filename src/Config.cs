@@ -56,9 +56,11 @@ public class Config : MonoBehaviour
 
     public void AddHelp()
     {
+        SceneManager.LoadScene("Config_Help", LoadSceneMode.Additive);
     }
 
     public void AddVersion()
     {
+        SceneManager.LoadScene("Config_Version", LoadSceneMode.Additive);
     }
 }

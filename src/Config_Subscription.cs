@@ -27,7 +27,7 @@ public class Config_Subscription : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        POST_Json_SUBSC.Send();
     }
 
     // Update is called once per frame

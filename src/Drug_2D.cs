@@ -22,6 +22,9 @@ public class Drug_2D : MonoBehaviour, IBeginDragHandler, IDragHandler
 
     public void OnDrag(PointerEventData eventData)
     {
+        // Follows the pointer's movement since OnBeginDrag, inside the same limits as MOVE_X and MOVE_Y.
+        transform.position = startPosition + (eventData.position - mouseStartPosition);
+        transform.localPosition = new Vector3(Mathf.Clamp(transform.localPosition.x, -LIMIT_X, LIMIT_X), Mathf.Clamp(transform.localPosition.y, LIMIT_BOTTOM, LIMIT_TOP), 0);
     }
 
     void Start()

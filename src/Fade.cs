@@ -84,6 +84,6 @@ public class Fade : MonoBehaviour
 
     public bool GetState()
     {
-        return FadeIn && FadeOut;
+        return FadeIn || FadeOut;
     }
 }

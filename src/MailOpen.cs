@@ -76,5 +76,7 @@ public class MailOpen : MonoBehaviour
 
         Application.OpenURL("mailto:" + SEND_ADRESS + "?subject=" + mailTitle + "&body=" + mailBody);
 
+        cooltime = 1.5f;
+
     }
 }

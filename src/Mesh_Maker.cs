@@ -111,6 +111,7 @@ public class Mesh_Maker : MonoBehaviour {
 		vertexList.Clear ();
 		vertexListBackup.Clear ();
 		uvList.Clear ();
+		indexList.Clear ();
 
 		for (int i = 7; i >= 0; i--) {
 			// Maps pixels to world units, then adds 1 to y only. Example: y 620 becomes

@@ -83,5 +83,6 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static float Clamp01(float f) => f < 0 ? 0 : f > 1 ? 1 : f;
+        public static float Clamp(float f, float min, float max) => f < min ? min : f > max ? max : f;
     }
 }
