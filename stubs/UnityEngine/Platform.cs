@@ -209,7 +209,7 @@ namespace UnityEngine.Profiling
     public static class Profiler
     {
         public static long GetTotalAllocatedMemoryLong() => GC.GetTotalMemory(false);
-        public static long GetTotalReservedMemoryLong() => Math.Max(GC.GetTotalMemory(false), GC.GetGCMemoryInfo().TotalCommittedBytes);
+        public static long GetTotalReservedMemoryLong() => Math.Max(GC.GetTotalMemory(false), Environment.WorkingSet);
         public static long GetTotalUnusedReservedMemoryLong() => GetTotalReservedMemoryLong() - GetTotalAllocatedMemoryLong();
     }
 }
