@@ -92,7 +92,13 @@ public abstract class Harness : IDisposable
     }
 
     protected static void Cmd(string line) => Player.Run(line.Split(' '));
-    protected static object Call(string target, params string[] args) => Player.Call(target, args);
+    /// <summary>The player's `call`: the method, then one frame.</summary>
+    protected static object Call(string target, params string[] args)
+    {
+        object result = Player.Call(target, args);
+        Engine.Frame();
+        return result;
+    }
 
     protected static string Scene => string.Join(",", Enumerable.Range(0, SceneManager.sceneCount).Select(i => SceneManager.GetSceneAt(i).name));
     protected static GameObject Find(string name) => GameObject.Find(name);
