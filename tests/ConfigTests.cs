@@ -37,7 +37,7 @@ public class ConfigTests : Harness
         Call("Config_Subscription.Close_Window_purchase");
         Assert.Null(Find("Window_purchase"));
 
-        Call("Config_Subscription.Set_start");
+        Player.Call("Config_Subscription.Set_start");
         Assert.NotNull(Find("Wall"));
         Assert.True(RunUntil(() => Find("Wall") == null && Get<Button>("purchase").interactable));
 

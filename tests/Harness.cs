@@ -106,12 +106,17 @@ public abstract class Harness : IDisposable
     protected static T Get<T>(string name) => Engine.Objects.First(g => g.name == name).GetComponent<T>();
 
     /// <summary>What the program prints (Debug.Log, OpenURL, the web view) while the action runs.</summary>
-    protected static string Output(Action action)
+    protected static string Output(Action action, Func<string, bool> until = null)
     {
         TextWriter old = Console.Out;
         var writer = new StringWriter();
         Console.SetOut(writer);
-        try { action(); } finally { Console.SetOut(old); }
+        try
+        {
+            action();
+            if (until != null) RunUntil(() => until(writer.ToString()));
+        }
+        finally { Console.SetOut(old); }
         return writer.ToString();
     }
 

@@ -70,9 +70,8 @@ public class TitleTests : Harness
         {
             Call("POST_Json_Test.Send");
             Call("POST_Json_Test2.Send");
-            Engine.Run(1);
-        });
-        Assert.Contains("\"status\":true", log);
+        }, l => l.Contains("\"status\":true") && l.Contains("TEST2"));
+        Assert.True(log.Contains("\"status\":true"), log);
         Assert.Contains("{\"name\":\"TEST\",\"name2\":\"TEST2\"}", log);
         Assert.Null(Find("NETWORK_ERROR"));
 
