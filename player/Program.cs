@@ -64,7 +64,7 @@ public static class Player
                 foreach (string f in Directory.GetFiles(Application.persistentDataPath).OrderBy(f => f))
                     Console.WriteLine("  " + Path.GetFileName(f) + "  " + new FileInfo(f).Length + " bytes");
                 break;
-            default: Console.WriteLine("commands: wait S | tap X Y | swipe X1 Y1 X2 Y2 [S] | call Type[#N].Method [args] | orient NAME | show | files | quit"); break;
+            default: Engine.Frame(); Console.WriteLine("commands: wait S | tap X Y | swipe X1 Y1 X2 Y2 [S] | call Type[#N].Method [args] | orient NAME | show | files | quit"); break;
         }
     }
 

@@ -33,7 +33,6 @@ namespace UnityEngine
         }
 
         public Color[] GetPixels() => (Color[])pixels.Clone();
-        public Color GetPixel(int x, int y) => pixels[y * width + x];
 
         public void SetPixels(Color[] colors)
         {

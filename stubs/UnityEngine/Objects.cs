@@ -133,8 +133,6 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         /// <summary>Position is the parent's position plus localPosition (rotation and scale aside).</summary>
         public Vector3 position
