@@ -31,7 +31,7 @@ namespace UnityEngine
         internal static bool pointerDown;
         internal static Vector2 pointer;
 
-        public static int frameCount { get; private set; }
+        static int frameCount;
 
         /// <summary>Live objects of the loaded scenes (prefabs and destroyed objects left out).</summary>
         public static IEnumerable<GameObject> Objects => objects.Where(g => !g.destroyed && !g.InPrefab).ToArray();
@@ -252,8 +252,6 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject g in objects.ToArray()) DestroyNow(g);
-            objects.Clear();
-            behaviours.Clear();
             Invokes.Clear();
             routines.Clear();
             destroying.Clear();

@@ -103,7 +103,6 @@ namespace UnityEngine
     {
         Texture2D frame;
         public float requestedFPS;
-        public bool isPlaying { get; private set; }
         public bool videoVerticallyMirrored => false;
 
         public WebCamTexture() { width = height = 16; }
@@ -119,10 +118,9 @@ namespace UnityEngine
                 width = frame.width;
                 height = frame.height;
             }
-            isPlaying = true;
         }
 
-        public void Pause() => isPlaying = false;
+        public void Pause() { }
         public Color[] GetPixels() => frame.GetPixels();
     }
 
@@ -131,13 +129,12 @@ namespace UnityEngine
     {
         public bool isDone => true;
         public Texture2D texture { get; }
-        public string error { get; }
 
         public WWW(string url)
         {
             texture = new Texture2D(8, 8);
             try { texture.LoadImage(File.ReadAllBytes(new Uri(url).LocalPath)); }
-            catch (Exception e) { error = e.Message; Console.WriteLine("WWW: " + url + ": " + e.Message); }
+            catch (Exception e) { Console.WriteLine("WWW: " + url + ": " + e.Message); }
         }
 
         public void Dispose() { }

@@ -48,7 +48,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         /// <summary>The HTTP status; 0 when nothing answers.</summary>
         public long responseCode { get; private set; }
-        public string error { get; private set; }
 
         public UnityWebRequest(string url, string method)
         {
@@ -89,9 +88,8 @@ namespace UnityEngine.Networking
                     if (downloadHandler != null) downloadHandler.text = body;
                     responseCode = (long)reply.StatusCode;
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    error = e.Message;
                     responseCode = 0;
                 }
                 op.isDone = true;
