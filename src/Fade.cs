@@ -42,8 +42,9 @@ public class Fade : MonoBehaviour
                     alpha = 0;
                     fade.color = new Color(0, 0, 0, alpha);
                     FadeIn = false;
-                    // The overlay is hidden once clear so it no longer blocks input.
-                    fade.gameObject.SetActive(false);
+                    // The overlay is hidden once clear so it no longer blocks input, unless a
+                    // fade-out is already waiting.
+                    fade.gameObject.SetActive(FadeOut);
                 }
                 else
                 {
@@ -77,6 +78,8 @@ public class Fade : MonoBehaviour
     /// </summary>
     public void Fade_Start(string next)
     {
+        // The overlay was hidden when the fade-in ended, so it is shown again for the fade-out.
+        fade.gameObject.SetActive(true);
         FadeOut = true;
 
         NextScene = next;

@@ -29,10 +29,10 @@ public class Input_Check : MonoBehaviour {
 	private float limit_Land;
 
 	/// <summary>
-	/// Evaluated once when the component is created, so a later change in screen width does not
-	/// move this swipe threshold.
+	/// Set once in Start, as the engine forbids reading the screen while the component is being
+	/// created; a later change in screen width does not move this swipe threshold.
 	/// </summary>
-	private float sideBorder = Screen.width * 0.35f;
+	private float sideBorder;
 
 	private const int SIDE_LIMIT = 1200;
 	private const int BODER_ONE = 720;
@@ -73,6 +73,7 @@ public class Input_Check : MonoBehaviour {
 
 	// Use this for initialization
 	void Start() {
+		sideBorder = Screen.width * 0.35f;
 	}
 
 	// Update is called once per frame

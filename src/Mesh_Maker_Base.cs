@@ -147,14 +147,14 @@ public class Mesh_Maker_Base : MonoBehaviour {
         
       
 
-        for (int idx = 0; idx < Y; idx++)
+        for (int idx = 0; idx < X; idx++)
         {
-            for (int idy = 0; idy < X; idy++)
+            for (int idy = 0; idy < Y; idy++)
             {
 
                 // u is 1 at the first column and 0 at the second, so the texture appears mirrored
                 // horizontally; the UVs follow the same order as the vertices.
-                uvList.Add(new Vector2(1-idy* cut_x, idx* cut_y));
+                uvList.Add(new Vector2(1-idx* cut_x, idy* cut_y));
             }
         }
      

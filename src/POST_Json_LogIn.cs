@@ -26,12 +26,11 @@ public class POST_Json_LogIn : MonoBehaviour
     }
     void Update()
     {
-        // The timeout counter is never reset, so a second Send starts from the time already used.
+        // Send sets the timeout counter back to zero, so each request gets its own 5 seconds.
         if (ACCESS)
         {
             count += Time.deltaTime;
-            // After 5 seconds EndLoading(500) is called, but the request keeps running and can
-            // report a second result.
+            // After 5 seconds EndLoading(500) is called, and Post drops a reply that comes later.
             if (count > 5)
             {
                 UnityEngine.Debug.Log("タイムアウト");
@@ -52,6 +51,7 @@ public class POST_Json_LogIn : MonoBehaviour
         Debug.Log(data.ver);
         string jsonstr = JsonUtility.ToJson(data);
         StartCoroutine(Post(url, jsonstr));
+        count = 0;
         ACCESS = true;
     }
     IEnumerator Post(string url, string jsonstr)
@@ -66,6 +66,8 @@ public class POST_Json_LogIn : MonoBehaviour
             Debug.Log("送信");
             NowLoading.SetLoading();
             yield return request.SendWebRequest();
+            // A reply after the timeout has been reported is dropped, so only one outcome is shown.
+            if (!ACCESS) yield break;
             Debug.Log("受信");
             // Clearing ACCESS here stops Update from reporting a timeout after the reply has
             // arrived.
@@ -95,11 +97,11 @@ public class POST_Json_LogIn : MonoBehaviour
                     END = true;
                 }
                 // Saves the id issued by the server so later logins and the user data screen send
-                // it.
+                // it; a newly issued id means a new user, who is welcomed (New 0).
                 if(res.login_id!=null)
                 {
                     PlayerPrefs.SetString("login_id", res.login_id);
-                    res.New = 1;
+                    res.New = 0;
                 }
                 else
                 {

@@ -45,6 +45,7 @@ public class POST_Json_SUBSC : MonoBehaviour
         data.ver = Application.version;
         string jsonstr = JsonUtility.ToJson(data);
         StartCoroutine(Post(url, jsonstr));
+        count = 0;
         ACCESS = true;
     }
     IEnumerator Post(string url, string jsonstr)
@@ -58,6 +59,8 @@ public class POST_Json_SUBSC : MonoBehaviour
             request.SetRequestHeader("Content-Type", "application/json");
             Debug.Log("送信");
             yield return request.SendWebRequest();
+            // A reply after the timeout has been reported is dropped, so only one outcome is shown.
+            if (!ACCESS) yield break;
             Debug.Log("受信");
             ACCESS = false;
             UnityEngine.Debug.Log(request.responseCode);

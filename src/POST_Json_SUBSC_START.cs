@@ -16,7 +16,7 @@ public class POST_Json_SUBSC_START : MonoBehaviour
     private string access;
     private bool ACCESS;
     /// <summary>
-    /// The timeout counter keeps counting across calls and is never set back to zero.
+    /// The timeout counter; Send sets it back to zero for each request.
     /// </summary>
     private float count = 0;
     // Start is called before the first frame update
@@ -48,6 +48,7 @@ public class POST_Json_SUBSC_START : MonoBehaviour
 
         string jsonstr = JsonUtility.ToJson(data);
         StartCoroutine(Post(url, jsonstr));
+        count = 0;
         ACCESS = true;
     }
     IEnumerator Post(string url, string jsonstr)
@@ -61,6 +62,8 @@ public class POST_Json_SUBSC_START : MonoBehaviour
             request.SetRequestHeader("Content-Type", "application/json");
             Debug.Log("送信");
             yield return request.SendWebRequest();
+            // A reply after the timeout has been reported is dropped, so only one outcome is shown.
+            if (!ACCESS) yield break;
             Debug.Log("受信");
             ACCESS = false;
             UnityEngine.Debug.Log(request.responseCode);

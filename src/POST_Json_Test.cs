@@ -46,6 +46,7 @@ public class POST_Json_Test : MonoBehaviour
         string jsonstr = JsonUtility.ToJson(data);
         StartCoroutine(Post(url, jsonstr));
         UnityEngine.Debug.Log("Json:" + jsonstr);
+        count = 0;
         ACCESS = true;
     }
     IEnumerator Post(string url, string jsonstr)
@@ -61,6 +62,8 @@ public class POST_Json_Test : MonoBehaviour
             request.SetRequestHeader("Content-Type", "application/json");
             Debug.Log("送信");
             yield return request.SendWebRequest();
+            // A reply after the timeout has been reported is dropped, so only one outcome is shown.
+            if (!ACCESS) yield break;
             UnityEngine.Debug.Log(request.url);
             Debug.Log("受信");
             ACCESS = false;

@@ -46,6 +46,7 @@ public class POST_Json_Test2 : MonoBehaviour
         string jsonstr = JsonUtility.ToJson(data);
         StartCoroutine(Post(url, jsonstr));
         Debug.Log("Json:" + jsonstr);
+        count = 0;
         ACCESS = true;
     }
     IEnumerator Post(string url,string jsonstr)
@@ -63,11 +64,12 @@ public class POST_Json_Test2 : MonoBehaviour
             
             Debug.Log("送信");
             yield return request.SendWebRequest();
+            // A reply after the timeout has been reported is dropped, so only one outcome is shown.
+            if (!ACCESS) yield break;
             Debug.Log("受信");
             ACCESS = false;
             UnityEngine.Debug.Log(request.responseCode);
-            // Any status other than 200 counts as an error, including a reply that arrives after
-            // the 5 second timeout.
+            // Any status other than 200 counts as an error.
             if (request.responseCode == 200)
             {
                 UnityEngine.Debug.Log(request.downloadHandler.text);

@@ -47,6 +47,7 @@ public class POST_Json_User_Data : MonoBehaviour
         data.ver = Application.version;
         string jsonstr = JsonUtility.ToJson(data);
         StartCoroutine(Post(url, jsonstr));
+        count = 0;
         ACCESS = true;
     }
     IEnumerator Post(string url, string jsonstr)
@@ -60,6 +61,8 @@ public class POST_Json_User_Data : MonoBehaviour
             request.SetRequestHeader("Content-Type", "application/json");
             Debug.Log("送信");
             yield return request.SendWebRequest();
+            // A reply after the timeout has been reported is dropped, so only one outcome is shown.
+            if (!ACCESS) yield break;
             Debug.Log("受信");
             ACCESS = false;
             UnityEngine.Debug.Log(request.responseCode);

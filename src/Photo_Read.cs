@@ -59,9 +59,8 @@ public class Photo_Read : MonoBehaviour {
         for (int i = 0; i < files.Length; i++)
         {
 
-            // Splits on '_', so a persistentDataPath that itself contains '_' would truncate the
-            // base name.
-            string[] _d = files[i].Split('_');
+            // The base name is the path without its "_A.jpg"; the folder's path may itself hold '_'.
+            string[] _d = { files[i].Remove(files[i].LastIndexOf('_')) };
 
             GameObject obj = (GameObject)Instantiate(Block, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
 

@@ -94,11 +94,9 @@ public class Pick_Image : MonoBehaviour {
         if (DEL_STANBY)
         {
 
-            // Relies on the base name having no '_' before the suffix, same as Photo_Read.
-            string[] _d = File_Name.Split('_');
-
-            File.Delete(_d[0] + "_A.jpg");
-            File.Delete(_d[0] + "_B.jpg");
+            // File_Name is already the base name, without the _A/_B suffix.
+            File.Delete(File_Name + "_A.jpg");
+            File.Delete(File_Name + "_B.jpg");
 
             manager.ReLoad();
         }

@@ -33,8 +33,12 @@ public class StoreOpen : MonoBehaviour
         {
             return;
         }
-        // Only url_android is opened, whatever the platform.
+        // An iOS build opens url_iOS, any other url_android.
+#if UNITY_IOS
+        Application.OpenURL(url_iOS);
+#else
         Application.OpenURL(url_android);
+#endif
         cooltime = 1.5f;
     }
 }

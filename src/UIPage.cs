@@ -51,9 +51,8 @@ public class UIPage : MonoBehaviour
         if (IN)
         {
             // IN is checked before OUT, so if both are set only the fade-in runs. If alpha is
-            // already 1 when IN is set, this block is skipped, so IN stays true and ClearActive is
-            // not called.
-            if (alpha < 1.0f)
+            // already 1 when IN is set, the first step ends the fade and ClearActive is called.
+            if (alpha <= 1.0f)
             {
                 // The step is deltaTime / speed, so speed is the fade time in seconds. With speed
                 // 2 at 60 fps, each frame adds about 0.0083. With speed 0 the step is infinite, so

@@ -157,9 +157,10 @@ public class ViewManager : MonoBehaviour
             scrool.SetActive(true);
         }
         Input_Check.SetLandscape(false);                                //封印
-        // The portrait guide is restored here, but LAND keeps its last value.
+        // The portrait guide is restored here, and LAND with it, so a reopen in landscape swaps again.
         Guide_text.SetActive(true);
         Guide_text_Land.SetActive(false);
+        LAND = false;
         LAND_L = false;
         Debug.Log("閉");
     }

@@ -103,6 +103,8 @@ public class CaptureTests : Harness
         // Vertex 11 is the TLL pin, frame 0's point (325, -200.1) through Mesh_Maker's scale.
         Near(new Vector3(325f / 540 * 3.24f, -200.1f / 620 * 3.7f + 1, 0), built[11], 0.0001f);
         Assert.Equal(1280, Get<MeshRenderer>("Mesh_Maker").material.GetTexture("_MainTex").width);
+        // The base quad shows the photo mirrored left to right: vertex 1 is its top-left corner.
+        Assert.Equal(new Vector2(1, 1), Get<MeshFilter>("Mesh_Maker_Base").sharedMesh.uv[1]);
 
         Call("Point_Mover_3D.Move_Right_1");
         Assert.Equal(built[11].x + 0.0125f, Vertices[11].x, 4);
@@ -169,6 +171,8 @@ public class CaptureTests : Harness
     public void PageChangesWaitForTheFadesToEnd()
     {
         ToPage(1);
+        // A page that comes in with alpha already at its default 1 ends its fade at once.
+        Get<UIPage>("Page_2").alpha = 1;
         Call("Phone_Camera.ToCheck");
         Assert.False((bool)Call("Capture.SetP2toP1"));
         Call("Capture.SetP2toP3");

@@ -52,6 +52,15 @@ public class ConfigTests : Harness
         Assert.True(RunUntil(() => Scene == "Maintenance"));
         Assert.Equal("開始：2:00", TextOf("Time1"));
         Assert.Equal("終了：5:30", TextOf("Time2"));
+
+        // A second fetch in the same session gets its own five seconds.
+        ReplyDelay = 3;
+        StartServer();
+        Load("Config_Subscription", 0);
+        Assert.True(RunUntil(() => Get<Button>("purchase").interactable));
+        Call("POST_Json_SUBSC.Send");
+        Engine.Run(3.5f);
+        Assert.Null(Find("Network_Error"));
     }
 
     [Fact]

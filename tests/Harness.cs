@@ -10,14 +10,14 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Each test starts the engine afresh with the player's scenes, a fresh GAME_DATA folder, and
-/// optionally the server stand-in in-process on a free loopback port.
+/// Each test starts the engine afresh with the player's scenes, a fresh GAME_DATA folder (its
+/// path holds a '_', as a user's name may), and optionally the server stand-in in-process on a
+/// free loopback port.
 /// </summary>
 public abstract class Harness : IDisposable
 {
-    protected readonly string Data = Path.Combine(Path.GetTempPath(), "capture-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly string Data = Path.Combine(Path.GetTempPath(), "capture_test-" + Guid.NewGuid().ToString("N"));
     WebApplication server;
-    TcpListener silent;
 
     protected Harness()
     {
@@ -36,10 +36,15 @@ public abstract class Harness : IDisposable
         Directory.Delete(Data, true);
     }
 
+    /// <summary>Seconds the server started next waits before it answers.</summary>
+    protected double ReplyDelay;
+
     protected ServerState StartServer(params string[] settings)
     {
         StopServer();
         server = ServerApp.Build(new[] { "--urls", "http://127.0.0.1:0" }.Concat(settings).ToArray());
+        double delay = ReplyDelay;
+        server.Use(async (context, next) => { await System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(delay)); await next(); });
         server.StartAsync().Wait();
         Environment.SetEnvironmentVariable("GAME_SERVER", server.Urls.First());
         return ServerApp.State(server);
@@ -49,7 +54,6 @@ public abstract class Harness : IDisposable
     {
         server?.StopAsync().Wait();
         server = null;
-        silent?.Stop();
     }
 
     /// <summary>Points GAME_SERVER at a loopback port where nothing listens.</summary>
@@ -60,16 +64,6 @@ public abstract class Harness : IDisposable
         l.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((IPEndPoint)l.LocalEndpoint).Port);
         l.Stop();
-    }
-
-    /// <summary>A server that takes the connection and never answers.</summary>
-    protected void SilentServer()
-    {
-        StopServer();
-        silent = new TcpListener(IPAddress.Loopback, 0);
-        silent.Start();
-        silent.BeginAcceptTcpClient(_ => { }, null);
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
     }
 
     /// <summary>Loads a scene and runs its opening fade.</summary>

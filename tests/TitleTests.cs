@@ -1,6 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Android;
+using UnityEngine.UI;
 using Xunit;
 
 public class TitleTests : Harness
@@ -12,6 +13,7 @@ public class TitleTests : Harness
         Load("title", 0);
         Assert.True(RunUntil(() => TextOf("User_ID") != ""));
         Assert.Equal("User ID:000000001", TextOf("User_ID"));
+        Assert.NotNull(Find("Welcome"));
         string id = PlayerPrefs.GetString("login_id", null);
         Assert.Equal(server.Users()[0].LoginId, id);
         Assert.True(Permission.HasUserAuthorizedPermission(Permission.Camera));
@@ -20,6 +22,7 @@ public class TitleTests : Harness
         Load("title", 0);
         Assert.True(RunUntil(() => TextOf("User_ID") != ""));
         Assert.Equal("User ID:000000001", TextOf("User_ID"));
+        Assert.Null(Find("Welcome"));
         Assert.Single(server.Users());
         Assert.Equal(id, PlayerPrefs.GetString("login_id", null));
     }
@@ -41,12 +44,27 @@ public class TitleTests : Harness
         Load("title", 0);
         Assert.True(RunUntil(() => Find("NETWORK_ERROR") != null));
         Assert.Equal("title", Scene);
+
+        // A retry gets its own five seconds; a reply later than five seconds is dropped.
+        ReplyDelay = 3;
+        StartServer();
+        Load("title", 0);
+        Assert.True(RunUntil(() => TextOf("User_ID") != ""));
+        Call("POST_Json_LogIn.Send");
+        Engine.Run(3.5f);
+        Assert.Null(Find("NETWORK_ERROR"));
+        ReplyDelay = 6;
+        StartServer();
+        Load("title", 0);
+        Assert.True(RunUntil(() => Find("NETWORK_ERROR") != null));
+        Engine.Run(2);
+        Assert.Equal("", TextOf("User_ID"));
     }
 
     [Fact]
     public void TapAfterTheFadeInGoesToMenu()
     {
-        StartServer();
+        PlayerPrefs.SetString("login_id", StartServer().Confirm("null", "1.0.0").LoginId);
         Screen.orientation = ScreenOrientation.LandscapeLeft;
         Load("title", 0.2f);
         Cmd("tap 500 500");
@@ -55,6 +73,7 @@ public class TitleTests : Harness
         Assert.True(Screen.autorotateToLandscapeLeft);
 
         Cmd("tap 500 500");
+        Assert.NotNull(Find("Fade_Image"));
         Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
         Assert.False(Screen.autorotateToLandscapeLeft);
         Assert.True(RunUntil(() => Scene == "Menu", 3));
@@ -112,17 +131,25 @@ public class TitleTests : Harness
         Engine.Run(0.5f);
         Assert.True(fade.GetState());
         fade.Fade_Start("Config");
-        Engine.Run(0.4f);
+        Engine.Run(0.9f);
         Assert.Equal("Menu", Scene);
+        Assert.NotNull(Find("Fade_Image"));
         Assert.True(RunUntil(() => Scene == "Config", 2));
     }
 
     [Fact]
     public void RequestWithNoAnswerIn5SecondsReports500()
     {
-        SilentServer();
-        Load("Config_Subscription", 4);
+        ReplyDelay = 6;
+        StartServer();
+        Load("Config_Subscription", 0);
+        Call("Config_Subscription.Set_start");
+        Engine.Run(4);
         Assert.Null(Find("Network_Error"));
         Assert.True(RunUntil(() => Find("Network_Error") != null, 2));
+        // The replies that come after it are dropped: no reload, no purchase button.
+        Engine.Run(2);
+        Assert.NotNull(Find("Network_Error"));
+        Assert.False(Get<Button>("purchase").interactable);
     }
 }

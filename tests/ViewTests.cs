@@ -83,6 +83,10 @@ public class ViewTests : Harness
         Assert.NotNull(Find("Image_Base"));
         Assert.Equal(16, Get<RawImage>("Image_Base_Befor").texture.width);
         Assert.Equal(16, Get<RawImage>("Image_Base_After").texture.width);
+        // A short sideways swipe moves the pair by its length; only a long one snaps it aside.
+        Player.Swipe(600, 900, 500, 900, 0.3f);
+        Engine.Run(1);
+        Assert.InRange(Get<RectTransform>("Image_Base").localPosition.x, -101f, -90f);
 
         Call("Pick_Image.Delete_Photo");
         Assert.Equal("この写真を削除する場合は\n再度ボタンを押して下さい", TextOf("Image_Base_Message"));

@@ -109,6 +109,8 @@ namespace StubServer
                 var early = UserGate(state, body);
                 if (early != null) return early;
                 var user = state.Confirm(Field(body, "login_id"), Field(body, "ver"));
+                // login_id comes back only when a new one is issued.
+                if (user.LoginId == Field(body, "login_id")) return Results.Json(new { member_id = user.MemberId });
                 return Results.Json(new { login_id = user.LoginId, member_id = user.MemberId });
             });
 

@@ -25,6 +25,8 @@ namespace UnityEngine
         internal static readonly List<string> loaded = new List<string>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static string building;
+        /// <summary>True while a component's constructor and field initializers run.</summary>
+        internal static bool Constructing;
         static readonly Stopwatch clock = Stopwatch.StartNew();
         static double lastFrame = -1;
 

@@ -77,7 +77,14 @@ namespace UnityEngine
                 foreach (Transform child in old.children.ToArray()) child.SetParent(rt, false);
                 return rt;
             }
-            var c = (Component)Activator.CreateInstance(type, true);
+            // As in Unity, a field initializer that throws (such as one reading the screen) is reported,
+            // and the fields after it keep their defaults.
+            var c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            bool outer = Engine.Constructing;
+            Engine.Constructing = true;
+            try { type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, Type.EmptyTypes).Invoke(c, null); }
+            catch (System.Reflection.TargetInvocationException e) { Console.WriteLine(type.Name + ": " + e.InnerException.Message); }
+            finally { Engine.Constructing = outer; }
             Attach(c);
             return c;
         }

@@ -80,6 +80,7 @@ namespace UnityEngine
 
         static int Size(int i)
         {
+            if (Engine.Constructing) throw new InvalidOperationException("the screen size can't be read while a component is being created; read it in Awake or Start");
             string[] wh = (Environment.GetEnvironmentVariable("GAME_SCREEN") ?? "1080x1920").Split('x');
             return int.Parse(wh[i]);
         }
