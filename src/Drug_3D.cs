@@ -73,7 +73,7 @@ public class Drug_3D : MonoBehaviour
         }
         else
         {
-            if(offset > -50)
+            if(offset > -OFFSET_LIMIT)
             {
                 offset -= 1;
                 transform.Translate(new Vector3(x, 0, 0));

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class Mesh_Maker_Base : MonoBehaviour {
 
 
-    Vector2 size = new Vector2(6.48f, 7.4f);
+    Vector2 size = new Vector2(SIZE_3D_X, SIZE_3D_Y);
     private const float SIZE_3D_X = 6.48f;
     private const float SIZE_3D_Y = 7.4f;
     private const float OFFSET_Y = 1.4f;
