@@ -28,7 +28,7 @@ public class AspectKeeper : MonoBehaviour
     /// </summary>
     public void Apply()
     {
-        float screenAspect = (float)Screen.width / (float)Screen.height;
+        float screenAspect = (float)Screen.width / Screen.height;
         // Above 1 the screen is narrower than the target, so height shrinks; below 1 it is wider,
         // so width shrinks. A 9:16 target on a 1080x1920 screen gives exactly 1.
         float cameraAspect = aspect.x / aspect.y / screenAspect;

@@ -25,7 +25,7 @@ public class MailOpen : MonoBehaviour
 
     float cooltime = 0;
 
-    private const string NEW_LINE = ("\n");
+    private const string NEW_LINE = "\n";
 
     // Use this for initialization
     void Start()

@@ -297,13 +297,12 @@ public class Mesh_Maker : MonoBehaviour {
 			return;
 		}
 
-		Vector3 temp = vec;
-		vertexList [num] += temp;
+		vertexList [num] += vec;
 		// Moving vertex 11 drags vertex 10 fully and vertex 12 at 0.75, clears z, and then
 		// re-interpolates rows 2 and 3 toward RX so the grid stays even.
 		if (num == 11) {
-			vertexList [10] += temp * 1f; //10
-			vertexList [12] += temp * 0.75f; //12
+			vertexList [10] += vec * 1f; //10
+			vertexList [12] += vec * 0.75f; //12
 			vertexList [10] = new Vector3 (vertexList [10].x, vertexList [10].y, 0);
 			vertexList [12] = new Vector3 (vertexList [12].x, vertexList [12].y, 0);
 			for (int i = 1; i <= 2; i++) {
@@ -318,7 +317,7 @@ public class Mesh_Maker : MonoBehaviour {
 			}
 		}
 		if (num == 13) {
-			vertexList [12] += temp * 0.75f; //12
+			vertexList [12] += vec * 0.75f; //12
 			vertexList [12] = new Vector3 (vertexList [12].x, vertexList [12].y, 0);
 			for (int i = 1; i <= 2; i++) {
 				vertexList [13 + 8 * i] = new Vector3 (vertexList [13].x + (RX - vertexList [13].x) * i / 3.0f, vertexList [13].y, 0);

@@ -58,7 +58,6 @@ public class POST_Json_Test2 : MonoBehaviour
         
         using (var request = UnityWebRequest.Post(url, req))
         {
-            var bodyRaw = System.Text.Encoding.UTF8.GetBytes(jsonstr);
             // Replaces the download handler so the reply text can be read after sending.
             request.downloadHandler = new DownloadHandlerBuffer();
             

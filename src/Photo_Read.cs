@@ -60,9 +60,9 @@ public class Photo_Read : MonoBehaviour {
         {
 
             // The base name is the path without its "_A.jpg"; the folder's path may itself hold '_'.
-            string[] _d = { files[i].Remove(files[i].LastIndexOf('_')) };
+            string baseName = files[i].Remove(files[i].LastIndexOf('_'));
 
-            GameObject obj = (GameObject)Instantiate(Block, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
+            GameObject obj = Instantiate(Block, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, 0));
 
             obj.transform.parent = canvas.transform;
             Vector3 pos = new Vector3(-20, offset_y, 0);
@@ -70,13 +70,13 @@ public class Photo_Read : MonoBehaviour {
             obj.GetComponent<RectTransform>().localPosition = pos;
             obj.GetComponent<RectTransform>().localScale = new Vector3(SIZE_INSTANCE, SIZE_INSTANCE, SIZE_INSTANCE);
 
-            if (!File.Exists(_d[0] + "_B.jpg"))
+            if (!File.Exists(baseName + "_B.jpg"))
             {
 
 
                 // An orphan "_A" with no "_B" is deleted, and its slot is dropped from the layout
                 // and the count.
-                File.Delete(_d[0] + "_A.jpg");
+                File.Delete(baseName + "_A.jpg");
 
                 Destroy(obj);
 
@@ -92,7 +92,7 @@ public class Photo_Read : MonoBehaviour {
             objs.Add(obj);
 
 
-            GameObject obj2 = (GameObject)Instantiate(Block, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, -90));
+            GameObject obj2 = Instantiate(Block, new Vector3(0, 0, 0), Quaternion.Euler(0, 0, -90));
 
             obj2.transform.parent = canvas_Land.transform;
             pos = new Vector3(offset_x, -100, 0);  //右上に来るやつなので、位置は手動で加算
@@ -102,7 +102,7 @@ public class Photo_Read : MonoBehaviour {
             //  画像はたくさんあるかもなので、こっちもオフセットを足して一列に表示する感じをやる。
             objs2.Add(obj2);
 
-            Names.Add(_d[0]);
+            Names.Add(baseName);
 
             // Offsets only advance for kept pairs, so the list has no gaps: 590, -130, -850, ...
             offset_y -= ADD_OFFSET_Y;   
